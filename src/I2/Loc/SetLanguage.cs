@@ -1,0 +1,59 @@
+using I2.Loc;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace I2.Loc
+{
+	[AddComponentMenu("I2/Localization/SetLanguage Button")]
+	public class SetLanguage : MonoBehaviour
+	{
+		public string _Language;
+
+		void OnClick()
+		{
+			ApplyLanguage ();
+		}
+
+		public void ApplyLanguage()
+		{
+			if (LocalizationManager.HasLanguage (_Language))
+				LocalizationManager.CurrentLanguage = _Language;
+		}
+	}
+
+	[AddComponentMenu("I2/Localization/SetLanguage Dropdown")]
+	public class SetLanguageDropdown : MonoBehaviour
+	{
+		void OnEnable()
+		{
+			Dropdown dropdown = GetComponent<Dropdown>();
+			if (dropdown==null)
+				return;
+
+			string MyLanguage = LocalizationManager.CurrentLanguage;
+			if (LocalizationManager.Sources.Count==0)
+				LocalizationManager.UpdateSources ();
+			List<string> Languages = LocalizationManager.GetAllLanguages ();
+			
+			dropdown.ClearOptions ();
+			dropdown.AddOptions( Languages );
+			dropdown.value = Languages.IndexOf(MyLanguage);
+			dropdown.onValueChanged.RemoveListener(  OnValueChanged );
+			dropdown.onValueChanged.AddListener (OnValueChanged);
+		}
+
+		void OnValueChanged(int index)
+		{
+			Dropdown dropdown = GetComponent<Dropdown>();
+			
+			if (index<0)
+			{
+				index = 0;
+				dropdown.value = index;
+			}
+
+			LocalizationManager.CurrentLanguage = dropdown.options[ index].text;
+		}
+	}
+}
