@@ -24,7 +24,7 @@ public class Gravity2D : MonoBehaviour
 
     public void ChangeGravity()
     {
-        if (Player1.status == Status.Alive)
+        if (Player1.status == PlayerStatus.Live)
         {
             // "Top" is treated as "Left", so standing on a "Top" object pulls gravity left.
             string currentLanding = (Player1.currentLanding.name == "Top") ? "Left" : Player1.currentLanding.name;

@@ -41,7 +41,7 @@ public class PlayerController : MonoBehaviour {
             //脦圕堰薠瘋葈伺２
 
             //⻌脦脸堰薠瘋葈伺
-            if (Player.route == Route.CW && !isFixed)
+            if (Player.route == MoveRoute.cw && !isFixed)
             {
                 normalJumpDirection = new Vector2(-normalJumpDirection.x, normalJumpDirection.y);
                 isFixed = true;
@@ -69,7 +69,7 @@ public class PlayerController : MonoBehaviour {
             //脦圕堰薠瘋葈伺２
 
             //⻌脦脸堰薠瘋葈伺
-            if (Player.route == Route.CW && !isFixed)
+            if (Player.route == MoveRoute.cw && !isFixed)
             {
                 normalJumpDirection = new Vector2(-normalJumpDirection.x, normalJumpDirection.y);
                 isFixed = true;

@@ -28,7 +28,7 @@ public class PlayerOdometer : MonoBehaviour {
         if (Player.status == PlayerStatus.Died) gameObject.SetActive(false);
         textMesh.text = System.Convert.ToInt32(Player.accDistance).ToString(); //隅陔踉⻌凳隅
         // Anchors the text away from the player on each route.
-        textMesh.anchor = Player.route == Route.CW ? TextAnchor.MiddleLeft : TextAnchor.MiddleRight; //眻⻌脦圕堰薠瘋葈伺萎恴脥羙冞竘
+        textMesh.anchor = Player.route == MoveRoute.cw ? TextAnchor.MiddleLeft : TextAnchor.MiddleRight; //眻⻌脦圕堰薠瘋葈伺萎恴脥羙冞竘
         // A new 0.3 s tween starts every frame, so the label eases after the player.
         transform.DOMove(endValue, 0.3f); //冞渫談砓萎恴脥羙
     }

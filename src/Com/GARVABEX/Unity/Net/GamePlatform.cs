@@ -14,8 +14,8 @@ namespace Com.GARVABEX.Unity.Net
         private static GamePlatform instance;
 
         /// <summary>
-        /// Falls back to constructing a new instance when none is set; Unity does not wire up
-        /// serialized fields for a MonoBehaviour created with new.
+        /// The scene's GamePlatform sets itself when it starts; only without one is a bare instance
+        /// built, whose serialized fields Unity leaves unset.
         /// </summary>
         public static GamePlatform Instance
         {
@@ -31,6 +31,7 @@ namespace Com.GARVABEX.Unity.Net
 
         IEnumerator Start()
         {
+            instance = this;
             // Play Games must be activated before any Social call here goes to it.
             GooglePlayGames.PlayGamesPlatform.Activate();
             // Waits 1 s if already signed in and 4 s otherwise before SignIn runs.

@@ -1,0 +1,5 @@
+public enum MoveRoute
+{
+    cw,
+    ccw,
+}

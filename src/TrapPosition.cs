@@ -1,0 +1,7 @@
+public enum TrapPosition
+{
+    Nolimit,
+    Nook,
+    Continuity,
+    Center,
+}

@@ -1,0 +1,13 @@
+public enum TrapType
+{
+    None,
+    Trick,
+    Regular,
+    Nook,
+    Extreme,
+    ExtremePlus,
+    Antigravity,
+    Traverse,
+    TraversePlus,
+    Move,
+}
