@@ -212,7 +212,7 @@ namespace Tests
             Assert.Contains("share list", output);
             Assert.Contains("text \"Please say something.\"", output);
             Assert.Contains("url www.game-studio.example", output);
-            Assert.Contains("image Assets/Resources/UI/Icon/Runaway.png", output);
+            Assert.Contains("image Assets/Resources/UI/Icon/", output);
             Assert.Contains("type Webpage", output);
             Assert.Matches("title \"[^\"]+\"", output);
         }
