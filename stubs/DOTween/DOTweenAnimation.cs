@@ -8,7 +8,6 @@ namespace DG.Tweening
     public class DOTweenAnimation : MonoBehaviour
     {
         public string id = "";
-        public bool autoPlay;
         public Func<GameObject, Tween> create;
         private Tween tween;
 
@@ -28,14 +27,6 @@ namespace DG.Tweening
                 tween.playing = false;
             }
             return tween;
-        }
-
-        private void Start()
-        {
-            if (autoPlay)
-            {
-                DOPlay();
-            }
         }
 
         public void DOPlay()

@@ -1,5 +1,5 @@
 // Stand-in for Unity's saved data and platform queries: PlayerPrefs (in memory), Resources (files beside
-// the build output), Application, Screen, Handheld and Debug; not the real engine.
+// the build output), Application, Screen and Handheld; not the real engine.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -47,11 +47,6 @@ namespace UnityEngine
         public static void DeleteKey(string key)
         {
             values.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            values.Clear();
         }
 
         internal static void Reset()
@@ -219,14 +214,6 @@ namespace UnityEngine
         public static void Vibrate()
         {
             Engine.Report("vibrate");
-        }
-    }
-
-    public static class Debug
-    {
-        public static void Log(object message)
-        {
-            Engine.Report(message?.ToString() ?? "Null");
         }
     }
 }

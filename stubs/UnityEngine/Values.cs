@@ -16,7 +16,6 @@ namespace UnityEngine
         }
 
         public static Vector2 zero => new Vector2(0, 0);
-        public static Vector2 one => new Vector2(1, 1);
         public static Vector2 up => new Vector2(0, 1);
         public static Vector2 down => new Vector2(0, -1);
         public static Vector2 left => new Vector2(-1, 0);
@@ -75,7 +74,6 @@ namespace UnityEngine
         public static Vector3 down => new Vector3(0, -1, 0);
         public static Vector3 left => new Vector3(-1, 0, 0);
         public static Vector3 right => new Vector3(1, 0, 0);
-        public static Vector3 forward => new Vector3(0, 0, 1);
         public static Vector3 back => new Vector3(0, 0, -1);
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
@@ -275,8 +273,6 @@ namespace UnityEngine
         }
 
         public static Color white => new Color(1, 1, 1);
-        public static Color black => new Color(0, 0, 0);
-        public static Color clear => new Color(0, 0, 0, 0);
 
         public static Color LerpUnclamped(Color a, Color b, float t)
         {
@@ -342,9 +338,6 @@ namespace UnityEngine
             InitState(0);
         }
 
-        // 0..1, both included.
-        public static float value => source.Next(0, 16777217) / 16777216f;
-
         // The upper bound is excluded; equal bounds give the bound.
         public static int Range(int min, int max)
         {
@@ -358,7 +351,7 @@ namespace UnityEngine
         // Both bounds included.
         public static float Range(float min, float max)
         {
-            return min + (max - min) * value;
+            return min + (max - min) * (source.Next(0, 16777217) / 16777216f);
         }
     }
 }
