@@ -2,7 +2,6 @@
 // event wiring and the controls a player can press.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using cn.sharesdk.unity3d;
 using Com.GARVABEX.Unity.Net;
 using DG.Tweening;

@@ -147,10 +147,8 @@ namespace UnityEngine
             {
                 try
                 {
-                    string v = Assembly.Load("Game").GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion ?? "";
-                    // The SDK may append "+<source revision>"; Unity's version has none.
-                    int plus = v.IndexOf('+');
-                    return plus < 0 ? v : v.Substring(0, plus);
+                    // Game.csproj keeps the source revision out of it, as Unity's version has none.
+                    return Assembly.Load("Game").GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion ?? "";
                 }
                 catch (Exception)
                 {
