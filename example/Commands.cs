@@ -120,9 +120,9 @@ namespace Example
         // One frame, and one more when it loaded a scene, so the new scene has started.
         static void Frame()
         {
-            string before = string.Join(",", SceneManager.loadedScenes);
+            int before = Engine.reports.Count;
             Engine.Tick();
-            if (string.Join(",", SceneManager.loadedScenes) != before)
+            if (Engine.reports.Skip(before).Any(r => r.StartsWith("scene loaded")))
             {
                 Engine.Tick();
             }

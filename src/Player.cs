@@ -232,7 +232,7 @@ public class Player : MonoBehaviour
 
     private void Crash()
     {
-        if(PlayerPrefs.GetInt("Vibrate") == 0)
+        if(PlayerPrefs.GetInt("Vibrate", 1) != 0)
         {
             Handheld.Vibrate();
         }
@@ -342,9 +342,9 @@ public class Player : MonoBehaviour
             if(distance > 0) 
             {
                 accDistance += distance;
-                pPosition = transform.position;
             }
         }           
+        pPosition = transform.position;
     }
 
     private void JumpAnimation()

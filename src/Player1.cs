@@ -210,7 +210,7 @@ public class Player1 : MonoBehaviour
 
     private void Crash()
     {
-        if(PlayerPrefs.GetInt("Vibrate") == 0)
+        if(PlayerPrefs.GetInt("Vibrate", 1) != 0)
         {
                 Handheld.Vibrate();
         }

@@ -207,7 +207,7 @@ public class Player2 : MonoBehaviour
 
     private void Crash()
     {
-        if(PlayerPrefs.GetInt("Vibrate") == 0)
+        if(PlayerPrefs.GetInt("Vibrate", 1) != 0)
         {
                 Handheld.Vibrate();
         }

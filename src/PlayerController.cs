@@ -22,10 +22,9 @@ public class PlayerController : MonoBehaviour {
     private float tapDown; //耼⻌瘍瓏桶瘍
     private float tapUp; //耼⻌瘍瓏桶瘍
     /// <summary>
-    /// Static, so the flip of normalJumpDirection happens once for all instances, not once per
-    /// object.
+    /// Per controller, so each one flips its normalJumpDirection once for the clockwise route.
     /// </summary>
-    private static bool isFixed; //⻌糭窒楀⻌瘍瓏桶耋窗
+    private bool isFixed; //⻌糭窒楀⻌瘍瓏桶耋窗
     public static int jumpCount; //⻌瘍瓏桶耋窗
 
     void Start()

@@ -19,9 +19,9 @@ public class UIJumpScore : MonoBehaviour
     {
         string output = string.Empty;
         float score = Player.movedDistancePerJump;
-        // Later checks override earlier ones: under 300 is AMBITIOUS, over 1850 MAKE ME CRAZY, and
-        // 300 to 1100 shows no text.
-        if (score < 300)
+        // Later checks override earlier ones: over 300 is AMBITIOUS, over 1100 INCREDIBLE, over 1850
+        // MAKE ME CRAZY, and up to 300 shows no text.
+        if (score > 300)
         {
             output = commentLibrary[0];
         }

@@ -1,6 +1,5 @@
 // The base of every test: a fresh engine, the game's statics reset, and the example's commands.
 using System.Linq;
-using System.Reflection;
 using Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -23,7 +22,6 @@ namespace Tests
             Player.dieOf = Player1.dieOf = Player2.dieOf = false;
             Player.speed = Player1.speed = Player2.speed = 0;
             Player.movedDistancePerJump = 0;
-            typeof(PlayerController).GetField("isFixed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         }
 
         // Runs commands (Title starts on the first one) and checks that no script threw.

@@ -80,7 +80,7 @@ namespace Tests
         public void JumpDistanceThroughSkippedCorners()
         {
             Enter("Classic");
-            Play("press Tap", "move Player 300 1920", "touch Player Up");
+            Play("press Tap", "move Player 300 1920", "wait 0.1", "touch Player Up");
             Vector3 lowerL = Go("lowerL").transform.position, upperL = Go("upperL").transform.position;
             Vector3 jump = new Vector3(540, 60), landing = new Vector3(300, 1920);
             float expected = Vector3.Distance(jump, lowerL) + Vector3.Distance(lowerL, upperL) + Vector3.Distance(upperL, landing);
@@ -89,8 +89,27 @@ namespace Tests
             LineRenderer line = Get<LineRenderer>("Player/Line");
             Assert.Equal(new[] { jump, lowerL, upperL, landing }, Enumerable.Range(0, line.positionCount).Select(line.GetPosition));
             Play("wait 1.1");
+            Assert.Equal(expected, Player.accDistance, 0.01);
             Assert.Equal(Convert.ToInt16(expected).ToString(), Get<TextMesh>("PlayerJump").text);
             Assert.Equal("MAKE ME CRAZY", Get<UnityEngine.UI.Text>("Canvas/UIJumpScore/Comment").text);
+        }
+
+        // Each comment is a lower bound of a longer jump.
+        [Fact]
+        public void JumpCommentThresholds()
+        {
+            Enter("Classic");
+            UIJumpScore jumpScore = Get<UIJumpScore>("Canvas/UIJumpScore");
+            var cases = new (float distance, string comment)[]
+            {
+                (300, ""), (301, "AMBITIOUS"), (1100, "AMBITIOUS"), (1101, "INCREDIBLE"), (1850, "INCREDIBLE"), (1851, "MAKE ME CRAZY"),
+            };
+            foreach (var (distance, comment) in cases)
+            {
+                Player.movedDistancePerJump = distance;
+                jumpScore.JumpScore();
+                Assert.Equal(comment, jumpScore.target.text);
+            }
         }
 
         [Fact]

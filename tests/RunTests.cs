@@ -53,11 +53,21 @@ namespace Tests
             Assert.Equal(1, PlayerController.jumpCount);
 
             Play("move Player 400 60", "touch Player Down");
-            Assert.Equal("AMBITIOUS", Get<Text>("Canvas/UIJumpScore/Comment").text);
             Play("press Tap 0.6");
             Assert.Equal(0, Player.rigid2d.gravityScale);
             Assert.Equal(2, PlayerController.jumpCount);
             Assert.Equal(2500, Player.rigid2d.velocity.y, 0.1);
+        }
+
+        // Each run's controller flips its own normal jump for the clockwise run.
+        [Fact]
+        public void NormalJumpSameWayAfterRetry()
+        {
+            Enter("Classic");
+            Play("wait 0.2", "press Tap 0.05");
+            Assert.True(Player.rigid2d.velocity.x < 0);
+            Play("press Pause", "press Retry", "touch Player Down", "wait 0.2", "press Tap 0.05");
+            Assert.True(Player.rigid2d.velocity.x < 0);
         }
 
         [Fact]
@@ -104,6 +114,18 @@ namespace Tests
             Assert.NotEqual(new Vector3(540, 960, -10), Go("MainCamera").transform.position);
             Assert.DoesNotContain("GameOver", Play("wait 0.6"));
             Assert.Contains("scene loaded: GameOver", Play("wait 0.3"));
+        }
+
+        [Fact]
+        public void CrashVibratesWhenTheSettingIsOn()
+        {
+            Play("press VibrateOff");
+            Enter("Classic", 100);
+            Assert.DoesNotContain("* vibrate", CrashToGameOver());
+            Play("press Home", "wait 1", "press VibrateOn", "press Classic");
+            Get<LevelManager>("LevelManager").spawnProbability = 100;
+            Play("touch Player Down");
+            Assert.Contains("* vibrate", CrashToGameOver());
         }
 
         [Fact]

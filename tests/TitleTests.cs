@@ -138,14 +138,18 @@ namespace Tests
             Play("wait 0.2");
             Assert.Equal("Player", Get<Text>("Canvas/Account/PlayerName").text);
             Assert.True(Get<DOTweenAnimation>("Canvas/Account/SigninIcon").isPlaying);
-            Assert.Equal(0, PlayerPrefs.GetInt("ClassicScore"));
+            Assert.Equal(300, PlayerPrefs.GetInt("ClassicScore"));
         }
 
+        // A higher best on the service replaces the local one; a lower one leaves it.
         [Fact]
         public void SignInAfterOneSecondWhenSignedIn()
         {
             SignIn();
             Social.ReportScore(250, "LEADERBOARD_CLASSIC_ID", _ => { });
+            Social.ReportScore(250, "LEADERBOARD_SPEED_ID", _ => { });
+            PlayerPrefs.SetInt("ClassicScore", 100);
+            PlayerPrefs.SetInt("SpeedScore", 300);
             PlayGamesPlatform.Instance.AddFriend("Alice", "LEADERBOARD_CLASSIC_ID", 400);
             Play("wait 0.9");
             Assert.True(Go("Canvas/Account/SigninIcon").activeSelf);
@@ -153,6 +157,7 @@ namespace Tests
             Assert.False(Go("Canvas/Account/SigninIcon").activeSelf);
             Assert.Equal("Player", Get<Text>("Canvas/Account/PlayerName").text);
             Assert.Equal(250, PlayerPrefs.GetInt("ClassicScore"));
+            Assert.Equal(300, PlayerPrefs.GetInt("SpeedScore"));
             Assert.Equal(2, PlayerPrefs.GetInt("ClassicWorldRank"));
         }
 
@@ -165,7 +170,7 @@ namespace Tests
             Assert.True(Social.localUser.authenticated);
             Assert.Equal("Player", Get<Text>("Canvas/Account/PlayerName").text);
             Assert.True(Get<DOTweenAnimation>("Canvas/Account/SigninIcon").isPlaying);
-            Assert.Equal(0, PlayerPrefs.GetInt("ClassicScore"));
+            Assert.Equal(300, PlayerPrefs.GetInt("ClassicScore"));
         }
 
         [Fact]

@@ -27,8 +27,8 @@ namespace Com.GARVABEX.Unity.Net
             leaderboard.LoadScores((bool success) =>
             {
                 string worldRankKey = gameMode + "WorldRank";
-                // The success flag is not checked; whatever rank and score the load returned are
-                // stored.
+                // The success flag is not checked; whatever rank the load returned is stored, and a
+                // higher score raises the local best.
                 int playerRank = leaderboard.localUserScore.rank;
                 if (playerRank != PlayerPrefs.GetInt(worldRankKey, 0))
                 {
@@ -37,9 +37,9 @@ namespace Com.GARVABEX.Unity.Net
 
                 string playerScoreKey = gameMode + "Score";
                 long playerScore = leaderboard.localUserScore.value;
-                if (playerScore != PlayerPrefs.GetInt(playerScoreKey, 0))
+                if (playerScore > PlayerPrefs.GetInt(playerScoreKey, 0))
                 {
-                    // Overwrites the local best even when the server value is lower.
+                    // Only raises the local best; a lower server value leaves it.
                     // Convert.ToInt32 throws if the value exceeds the int range.
                     PlayerPrefs.SetInt(playerScoreKey, System.Convert.ToInt32(playerScore));
                 }
