@@ -403,7 +403,7 @@ namespace Example
             PausePanel(canvas, Manager(canvas));
         }
 
-        // A Versus runner: V1's has a 2D body, V2's a 3D one; each carries a 3D box for the other's rays.
+        // A Versus runner: V1's has a 2D body and box, V2's 3D ones.
         static GameObject Body(string name, float y)
         {
             GameObject go = Obj(name, null, Width / 2, y, "Player");
@@ -411,9 +411,13 @@ namespace Example
             if (name == "Player1")
             {
                 Add<Rigidbody2D>(go);
+                Add<Collider2D>(go);
             }
-            Add<Rigidbody>(go);
-            Add<Collider>(go);
+            else
+            {
+                Add<Rigidbody>(go);
+                Add<Collider>(go);
+            }
             Paint(go, name == "Player1" ? new Color32(85, 0, 187, 255) : new Color32(187, 0, 85, 255), "Runner");
             Add<LineRenderer>(Obj("Line", go.transform));
             return go;

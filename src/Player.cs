@@ -304,8 +304,7 @@ public class Player : MonoBehaviour
 
             lineData.Add((Vector3)jPosition);
 
-            // Always walks the clockwise list, even when route is ccw.
-            foreach(AccDistanceData accDistanceData in accDistanceDataCw) 
+            foreach(AccDistanceData accDistanceData in route == MoveRoute.cw ? accDistanceDataCw : accDistanceDataCcw) 
             {
                 if(accDistanceData.border == currentBorder.name) 
                 {

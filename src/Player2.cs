@@ -112,13 +112,15 @@ public class Player2 : MonoBehaviour
                 
                 foreach (Ray ray in playerRays)
                 {
-                    if (Physics.Raycast(ray, out RaycastHit hit))
+                    // Player1 is a 2D body, so the 3D ray is cast against 2D colliders.
+                    RaycastHit2D hit = Physics2D.GetRayIntersection(ray);
+                    if (hit.collider != null)
                     {
                         // Matches by object name, so the other runner must be named exactly
                         // "Player1".
                         if (hit.collider.name == "Player1")
                         {
-                            hit.rigidbody.AddForce(hit.rigidbody.velocity * 1.2f, ForceMode.Impulse);
+                            hit.rigidbody.AddForce(hit.rigidbody.velocity * 1.2f, ForceMode2D.Impulse);
                             rigid.AddForce(-rigid.velocity * 1.5f, ForceMode.Impulse);
                         }
                     }

@@ -163,7 +163,7 @@ namespace Tests
             Assert.False(Player2.isGrounded);
             Assert.Equal(1500, Player2.rigid.velocity.y, 0.1);
 
-            // Player2 on Player1's lower right ray: each pushes the other back.
+            // Each on the other's ray (Player1's 3D ray, Player2's against the 2D box): both pushes land.
             Play("move Player2 590 1810", "wait 0.02");
             Assert.True(Player1.rigid.velocity.y > 0);
             Assert.True(Player2.rigid.velocity.y < 0);

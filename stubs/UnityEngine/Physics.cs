@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics: bodies keep velocity and take forces (mass 1), gravity holds what the
-// scripts set, a ray along z finds a box collider. It moves no body and finds no contact: the example
-// moves bodies and delivers contacts. Not the real engine.
+// scripts set, a ray along z finds a 3D or 2D box collider. It moves no body and finds no contact:
+// the example moves bodies and delivers contacts. Not the real engine.
 using System.Linq;
 
 namespace UnityEngine
@@ -59,6 +59,11 @@ namespace UnityEngine
     {
     }
 
+    // A 2D box: its object's position and scale.
+    public class Collider2D : Component
+    {
+    }
+
     public class Collision2D
     {
         public Collision2D(GameObject other)
@@ -101,31 +106,39 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
 
         public Rigidbody rigidbody => collider?.GetComponent<Rigidbody>();
+    }
 
-        public Vector3 point { get; internal set; }
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; internal set; }
+
+        public Rigidbody2D rigidbody => collider?.GetComponent<Rigidbody2D>();
     }
 
     public static class Physics
     {
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
-        // Along z: the first active collider whose box holds the ray's origin in x and y (edges included).
         public static bool Raycast(Ray ray, out RaycastHit hit)
         {
-            hit = default;
-            foreach (Collider collider in Engine.LiveObjects.Select(g => g.GetComponent<Collider>()).Where(c => c != null))
+            hit = new RaycastHit { collider = FirstUnder<Collider>(ray) };
+            return hit.collider != null;
+        }
+
+        // Along z: the first active collider whose box holds the ray's origin in x and y (edges included).
+        internal static T FirstUnder<T>(Ray ray) where T : Component
+        {
+            foreach (T collider in Engine.LiveObjects.Select(g => g.GetComponent<T>()).Where(c => c != null))
             {
                 Vector3 center = collider.transform.position;
                 Vector3 size = collider.transform.lossyScale;
                 if (System.Math.Abs(ray.origin.x - center.x) <= System.Math.Abs(size.x) / 2
                     && System.Math.Abs(ray.origin.y - center.y) <= System.Math.Abs(size.y) / 2)
                 {
-                    hit.collider = collider;
-                    hit.point = new Vector3(ray.origin.x, ray.origin.y, center.z);
-                    return true;
+                    return collider;
                 }
             }
-            return false;
+            return null;
         }
 
         internal static void Reset()
@@ -137,6 +150,12 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
+
+        // A 3D ray against 2D colliders; no hit leaves collider null.
+        public static RaycastHit2D GetRayIntersection(Ray ray)
+        {
+            return new RaycastHit2D { collider = Physics.FirstUnder<Collider2D>(ray) };
+        }
 
         internal static void Reset()
         {

@@ -26,9 +26,13 @@ namespace Com.GARVABEX.Unity.Net
             leaderboard.SetUserFilter(new[] { Social.localUser.id });
             leaderboard.LoadScores((bool success) =>
             {
+                // A failed load keeps the stored rank and best.
+                if (!success)
+                {
+                    return;
+                }
                 string worldRankKey = gameMode + "WorldRank";
-                // The success flag is not checked; whatever rank the load returned is stored, and a
-                // higher score raises the local best.
+                // The rank the load returned is stored, and a higher score raises the local best.
                 int playerRank = leaderboard.localUserScore.rank;
                 if (playerRank != PlayerPrefs.GetInt(worldRankKey, 0))
                 {
